@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class EnemyPistoletBonus : MonoBehaviour
+{
+    public bool pistoleteOn;
+
+    #region bonusSpawh
+
+    private void OnEnable()
+    {
+        BonusesTrigger.OnBonusPickedUp += Pistolet;
+    }
+    /// <summary>
+    /// Reacts to every pickup event but acts only on the pistol bonus when the player did not take
+    /// it, that is when an enemy got it.
+    /// </summary>
+    void Pistolet(BonusesTrigger.Types type)
+    {
+        if (type == BonusesTrigger.Types.Bonus_Pistol && FindObjectOfType<BonusesTrigger>().playerPicked == false)
+        {
+            pistoleteOn = true;
+            // FindGameObjectWithTag returns a single object, so the power-up lands on whichever
+            // tagged enemy it finds first, not on the one that touched the bonus.
+            GameObject enemis = GameObject.FindGameObjectWithTag("Enemy");         
+           
+            if (enemis.GetComponent<EnemyPistoletBonus>().pistoleteOn == false)
+            {
+                enemis = GameObject.FindGameObjectWithTag("Enemy");
+            }
+            // Tints the first child's sprite, sets health to 5 and starts the animator flag that
+            // marks the powered enemy.
+            enemis.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(0.05f, 1, 0f);
+            enemis.GetComponent<AITrigger>().health = 5;
+            enemis.GetComponent<Animator>().SetBool("PistoletikOn", true);
+
+        }
+
+    }
+    /// <summary>
+    /// Unsubscribing keeps the static event from calling a disabled or destroyed instance.
+    /// </summary>
+    private void OnDisable()  
+    {
+         BonusesTrigger.OnBonusPickedUp -= Pistolet;
+    }
+    #endregion
+}
