@@ -11,11 +11,12 @@ public class splashScene: MonoBehaviour
     }
 
 	/// <summary>
-	/// Only waits 3 s; no scene is loaded from here.
+	/// Waits 3 s, then loads the Game scene.
 	/// </summary>
 	IEnumerator Run(){
 		
 		yield return new WaitForSeconds(3);
+		SceneManager.LoadScene("Game");
 	}
 
 
