@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -50,7 +52,7 @@ public abstract class GameTest
 		MenuNavigate.currLevelSelected = 1;
 		CartridgeMove.currCartridge = 1;
 		Localisation.CurrentLanguage = Languages.English;
-		Random.InitState(1);
+		UnityEngine.Random.InitState(1);
 		Scenes.Register();
 	}
 
@@ -60,5 +62,42 @@ public abstract class GameTest
 		SceneManager.LoadScene(scene);
 		for (int i = 0; i < 3; i++)
 			Engine.Frame();
+	}
+
+	/// <summary>Plays a level from the level picker's choice until the tank's spawn animation is over.</summary>
+	protected static GameObject PlayLevel(string world = "1", int level = 1)
+	{
+		GameLevelProgress.currWorld = world;
+		GameLevelProgress.currLevel = level;
+		GameLevelProgress.WordSelected = GameLevelProgress.LevelSelected = true;
+		Load("Game");
+		Engine.Run(3.2f);
+		return GameObject.Find("PlayerFirstTankPrefab(Clone)");
+	}
+
+	/// <summary>A bullet as the guns pool them, placed and turned, fired by the player or by an enemy.</summary>
+	protected static GameObject Shot(float x, float y, float angle, bool fromPlayer)
+	{
+		var bullet = UnityEngine.Object.Instantiate(Scenes.Bullet, new Vector3(x, y, 0f), Quaternion.Euler(0f, 0f, angle));
+		bullet.GetComponent<BulletController>().AIOwner = !fromPlayer;
+		bullet.GetComponent<BulletController>().playerOwner = fromPlayer;
+		return bullet;
+	}
+
+	/// <summary>What the game printed (ads asked for, quit, Android calls) while the action ran.</summary>
+	protected static string Printed(Action action)
+	{
+		var saved = Console.Out;
+		var writer = new StringWriter();
+		Console.SetOut(writer);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(saved);
+		}
+		return writer.ToString();
 	}
 }
