@@ -642,6 +642,5 @@ namespace UnityEngine
         public static float time => (float)Engine.time;
         public static float unscaledTime => (float)Engine.unscaledTime;
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount => Engine.frameCount;
     }
 }

@@ -7,7 +7,7 @@ using StbImageSharp;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
