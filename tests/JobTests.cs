@@ -97,8 +97,10 @@ public class JobTests : GameTest
 		GameLevelProgress.currWorld = "1";
 		GameLevelProgress.WordSelected = true;
 		PlayerPrefs.SetInt("11", 1);
+		PlayerPrefs.SetInt("Pistolet", 1);
 		Load("Game");
 		Assert.True(Scenes.Get("LevelPicker").activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("Pistolet"));
 		Assert.True(Scenes.Get("Enabled 2").activeSelf);
 		Assert.False(Scenes.Get("Disabled 2").activeSelf);
 		Assert.False(Scenes.Get("Enabled 3").activeSelf);
@@ -328,10 +330,13 @@ public class JobTests : GameTest
 		Assert.Equal(1, enemy.GetComponent<AITrigger>().health);
 
 		Engine.Run(1f);
+		enemy.GetComponent<AITrigger>().bonus = true;
 		center = enemy.transform.position + new Vector3(32f, 0f, 0f);
 		Shot(center.x, center.y, 0f, true);
 		Engine.Run(0.1f);
 		Assert.Equal(0, enemy.GetComponent<AITrigger>().health);
+		Assert.Single(BonusesManager.bonusSpawned);
+		Assert.False(enemy.GetComponent<AITrigger>().bonus);
 		Assert.Equal(100, GameLevelProgress.score);
 		Assert.Equal(1, GameLevelProgress.FirstAIDead);
 		Assert.Equal(0, GameLevelProgress.AIAlive);
@@ -445,6 +450,8 @@ public class JobTests : GameTest
 		Assert.True(Scenes.Get("GameOverScreen").activeSelf);
 		Assert.False(Scenes.Get("ScoreScreen").activeSelf);
 		Engine.Run(0.5f);
+		Assert.False(Scenes.Get<Button>("MenuButton").interactable);
+		Assert.Equal(Color.black, Scenes.Get<Image>("Cartridge1").color);
 		Assert.Equal(25000, PlayerPrefs.GetInt("HiScore"));
 		Engine.Run(5f);
 		Assert.True(Scenes.Get("RecordScreen").activeSelf);

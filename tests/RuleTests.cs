@@ -232,6 +232,20 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void LevelThirtyFiveEndsTheRunAtThePicker()
+	{
+		GameLevelProgress.WordSelected = true;
+		ScoreScreen(35, "1", 0, 0, 0, 0);
+		GameLevelProgress.LevelSelected = true;
+		Engine.Run(2f);
+		Assert.Equal(36, GameLevelProgress.currLevel);
+		Assert.False(GameLevelProgress.LevelSelected);
+		Load("Game");
+		Assert.True(Scenes.Get("LevelPicker").activeSelf);
+		Assert.Equal(0, Engine.ExceptionCount);
+	}
+
+	[Fact]
 	public void HiScoreIsSavedOnlyAboveTheRecordAndAbove20000()
 	{
 		foreach (var (score, record, saved) in new[] { (15000, 0, 0), (30000, 40000, 40000), (20001, 20000, 20001) })
