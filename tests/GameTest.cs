@@ -75,6 +75,14 @@ public abstract class GameTest
 		return GameObject.Find("PlayerFirstTankPrefab(Clone)");
 	}
 
+	/// <summary>Runs until the first enemy tank is turned on.</summary>
+	protected static GameObject FirstEnemy()
+	{
+		for (int i = 0; i < 600 && GameLevelProgress.AIalreadySpawned == 0; i++)
+			Engine.Frame();
+		return SpawnManager.tanks[0];
+	}
+
 	/// <summary>A bullet as the guns pool them, placed and turned, fired by the player or by an enemy.</summary>
 	protected static GameObject Shot(float x, float y, float angle, bool fromPlayer)
 	{

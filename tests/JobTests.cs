@@ -227,14 +227,6 @@ public class JobTests : GameTest
 		Assert.Equal(0, Engine.ExceptionCount);
 	}
 
-	/// <summary>Runs until the first enemy tank is turned on.</summary>
-	static GameObject FirstEnemy()
-	{
-		for (int i = 0; i < 600 && GameLevelProgress.AIalreadySpawned == 0; i++)
-			Engine.Frame();
-		return SpawnManager.tanks[0];
-	}
-
 	static GameObject PlayerLevelGun(out PlayerInput input)
 	{
 		var tank = PlayLevel();

@@ -70,10 +70,8 @@ public class RuleTests : GameTest
 		Assert.True(ownShot.activeSelf);
 		Assert.Equal(3, GameLevelProgress.playerLifes);
 
-		for (int i = 0; i < 600 && GameLevelProgress.AIalreadySpawned == 0; i++)
-			Engine.Frame();
+		var enemy = FirstEnemy();
 		Engine.Run(1.1f);
-		var enemy = SpawnManager.tanks[0];
 		var enemyShot = Shot(enemy.transform.position.x + 32f, enemy.transform.position.y, 0f, false);
 		Engine.Run(0.03f);
 		Assert.True(enemyShot.activeSelf);
@@ -188,9 +186,7 @@ public class RuleTests : GameTest
 	public void DroppedBonusIsNeverTheSameAsTheLastOne()
 	{
 		PlayLevel();
-		for (int i = 0; i < 600 && GameLevelProgress.AIalreadySpawned == 0; i++)
-			Engine.Frame();
-		var spawner = SpawnManager.tanks[0].GetComponent<BonusesSpawn>();
+		var spawner = FirstEnemy().GetComponent<BonusesSpawn>();
 		for (int i = 0; i < 40; i++)
 			spawner.BonusMethod();
 		var names = BonusesManager.bonusSpawned.Select(b => b.name).ToList();
@@ -336,10 +332,8 @@ public class RuleTests : GameTest
 	public void EnemyBonusesWeakenThePlayer()
 	{
 		var tank = PlayLevel();
-		for (int i = 0; i < 600 && GameLevelProgress.AIalreadySpawned == 0; i++)
-			Engine.Frame();
+		var enemy = FirstEnemy();
 		Engine.Run(1.1f);
-		var enemy = SpawnManager.tanks[0];
 
 		Pick(BonusesTrigger.Types.Bonus_Life, enemy);
 		Assert.Equal(0, GameLevelProgress.score);
