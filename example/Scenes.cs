@@ -425,10 +425,12 @@ public static class Scenes
 		map.mainCameraLook = cameraLook;
 		map.interfacePos = hudPanel;
 		var spawn = Add<SpawnManager>("SpawnManager", scripts);
-		foreach (var kinds in new[] { new[] { 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0 }, new[] { 0, 1, 0, 2, 0, 1, 0, 3, 0, 0, 1, 0, 2, 0, 0, 1, 0, 3, 0, 0 } })
+		// One composition of 20 tanks for each of the 35 level numbers: the two made up here, in turn.
+		var compositions = new[] { new[] { 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0 }, new[] { 0, 1, 0, 2, 0, 1, 0, 3, 0, 0, 1, 0, 2, 0, 0, 1, 0, 3, 0, 0 } };
+		for (int level = 1; level <= 35; level++)
 		{
-			var data = Add<LevelData>("Level " + (spawn.levels.Count + 1), spawn.gameObject);
-			data.tankPrefabs.AddRange(kinds.Select(k => Enemies[k]));
+			var data = Add<LevelData>("Level " + level, spawn.gameObject);
+			data.tankPrefabs.AddRange(compositions[(level - 1) % 2].Select(k => Enemies[k]));
 			spawn.levels.Add(data);
 		}
 		Add<InterfaceAI>("InterfaceAI", scripts).InterfAITank = AIIcon;

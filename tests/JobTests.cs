@@ -94,9 +94,9 @@ public class JobTests : GameTest
 	[Fact]
 	public void LevelChoiceUnlocksPassedLevelsAndStartsTheLevel()
 	{
-		GameLevelProgress.currWorld = "1";
+		GameLevelProgress.currWorld = "5";
 		GameLevelProgress.WordSelected = true;
-		PlayerPrefs.SetInt("11", 1);
+		PlayerPrefs.SetInt("15", 1);
 		PlayerPrefs.SetInt("Pistolet", 1);
 		Load("Game");
 		Assert.True(Scenes.Get("LevelPicker").activeSelf);
@@ -120,6 +120,9 @@ public class JobTests : GameTest
 		Engine.Run(0.1f);
 		Assert.Equal("3", Scenes.Get<Text>("Lives").text);
 		Assert.Equal("2", Scenes.Get<Text>("Level").text);
+		Assert.Equal(8, Map.map[9, 0]);
+		Engine.Run(4f);
+		Assert.NotEqual(0, GameLevelProgress.AIalreadySpawned);
 
 		MenuNavigate.currLevelSelected = 36;
 		Scenes.Get<MenuNavigate>("MenuNavigate").ChooseBtn_forPeople();
@@ -400,7 +403,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void ClearedLevelCountsScoresSavesAndLoadsTheNext()
 	{
-		PlayLevel();
+		PlayLevel("1", 2);
 		GameLevelProgress.FirstAIDead = 2;
 		GameLevelProgress.FourthAIDead = 1;
 		GameLevelProgress.aiCount = 0;
@@ -414,20 +417,23 @@ public class JobTests : GameTest
 		Assert.Equal("200", Scenes.Get<Text>("FirstAIPoints").text);
 		Assert.Equal("400", Scenes.Get<Text>("FourthAIPoints").text);
 		Assert.Equal("3", Scenes.Get<Text>("AllAIDead Text").text);
-		Assert.Equal(1, PlayerPrefs.GetInt("11"));
+		Assert.Equal(1, PlayerPrefs.GetInt("21"));
 		Assert.Equal(1, PlayerPrefs.GetInt("PassedLevelsInt"));
 		Assert.Contains("GameOver()", printed);
 		printed = Printed(() => Engine.Run(6.6f));
 		Assert.Contains("AdManager", printed);
-		Assert.Equal(2, GameLevelProgress.currLevel);
-		Assert.Equal("关卡 2", Scenes.Get<Text>("BannerText").text);
+		Assert.Equal(3, GameLevelProgress.currLevel);
+		Assert.Equal("关卡 3", Scenes.Get<Text>("BannerText").text);
+		Engine.Run(6f);
+		Assert.Equal(6, Map.map[19, 4]);
+		Assert.NotEqual(0, GameLevelProgress.AIalreadySpawned);
 		Assert.Equal(0, Engine.ExceptionCount);
 	}
 
 	[Fact]
 	public void GameOverSavesAHiScoreAndGoesBackToThePicker()
 	{
-		var tank = PlayLevel();
+		var tank = PlayLevel("3");
 		Engine.Run(2f);
 		GameLevelProgress.playerLifes = 1;
 		GameLevelProgress.score = 25000;
