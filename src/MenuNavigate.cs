@@ -265,8 +265,8 @@ public class MenuNavigate : MonoBehaviour
     void OnApplicationFocus()
     {
         // Joystick input is zeroed on any focus change, gained or lost. The game pauses unless it
-        // is already paused, over, or loading. Volume 0 here is only restored by UnPause when
-        // Sound is "01".
+        // is already paused, over, or loading. Volume 0 here is restored by UnPause unless
+        // Sound is "00".
         scriptJoystick.Zero();
 
         if (!scriptPause.paused && !GameLevelProgress.gameOverState && !Loading.activeSelf)

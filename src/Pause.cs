@@ -57,8 +57,8 @@ public class Pause : MonoBehaviour
 
     public void UnPause()
     {
-        // Volume is only restored when Sound is "01", because focus loss set it to 0.
-        if (PlayerPrefs.GetString("Sound") == "01")
+        // Volume is restored unless Sound is "00" (off), because focus loss set it to 0.
+        if (PlayerPrefs.GetString("Sound") != "00")
         {
             AudioListener.volume = 1f;
         }

@@ -478,9 +478,14 @@ public class JobTests : GameTest
 
 		Scenes.Get("MenuNavigate").SendMessage("OnApplicationFocus", false);
 		Assert.True(pause.paused);
+		Assert.Equal(0f, AudioListener.volume);
 		pause.ButtonClicked();
+		Assert.Equal(1f, AudioListener.volume);
+		PlayerPrefs.SetString("Sound", "00");
 		Scenes.Get("MenuNavigate").SendMessage("OnApplicationPause", true);
 		Assert.True(pause.paused);
+		pause.ButtonClicked();
+		Assert.Equal(0f, AudioListener.volume);
 		Assert.Equal(0, Engine.ExceptionCount);
 	}
 
