@@ -53,8 +53,6 @@ public class ScreenScore : MonoBehaviour {
             HiScore.text = "20000";
         }
 
-        HiScore.text = GameLevelProgress.HiScore.ToString();
-
         Interface.SetActive(false);
 
         AllScore.SetActive(true);

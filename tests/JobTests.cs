@@ -403,7 +403,10 @@ public class JobTests : GameTest
 	[Fact]
 	public void ClearedLevelCountsScoresSavesAndLoadsTheNext()
 	{
+		PlayerPrefs.SetInt("HiScore", 21000);
+		Load("Game");
 		PlayLevel("1", 2);
+		FirstEnemy();
 		GameLevelProgress.FirstAIDead = 2;
 		GameLevelProgress.FourthAIDead = 1;
 		GameLevelProgress.aiCount = 0;
@@ -413,6 +416,7 @@ public class JobTests : GameTest
 		Engine.Run(2f);
 		Assert.Empty(Map.allObject);
 		Assert.True(Scenes.Get("ScoreScreen").activeSelf);
+		Assert.Equal("21000", Scenes.Get<Text>("ScoreHiScore").text);
 		var printed = Printed(() => Engine.Run(4f));
 		Assert.Equal("200", Scenes.Get<Text>("FirstAIPoints").text);
 		Assert.Equal("400", Scenes.Get<Text>("FourthAIPoints").text);
