@@ -187,6 +187,7 @@ public class RuleTests : GameTest
 	{
 		PlayLevel();
 		var spawner = FirstEnemy().GetComponent<BonusesSpawn>();
+		Engine.Frame();
 		for (int i = 0; i < 40; i++)
 			spawner.BonusMethod();
 		var names = BonusesManager.bonusSpawned.Select(b => b.name).ToList();
