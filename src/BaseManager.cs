@@ -38,7 +38,7 @@ public class BaseManager : MonoBehaviour {
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().SetPositionOnMatrix(); // выставляем в матрицу
 
-			foreach (Transform child in transform) // проходимся по дочерним объектам базы
+			foreach (Transform child in wall.transform) // проходимся по дочерним объектам базы
 				child.gameObject.SetActive(true);
 		}
 
@@ -71,7 +71,7 @@ public class BaseManager : MonoBehaviour {
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().Cleanse();
 
-			foreach (Transform child in transform) // проходимся по дочерним объектам базы
+			foreach (Transform child in wall.transform) // проходимся по дочерним объектам базы
 				child.gameObject.SetActive(false);
 		}
 
@@ -83,7 +83,7 @@ public class BaseManager : MonoBehaviour {
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().SetPositionOnMatrix(); // выставляем в матрицу
 
-			foreach (Transform child in transform) // проходимся по дочерним объектам базы
+			foreach (Transform child in wall.transform) // проходимся по дочерним объектам базы
 				child.gameObject.SetActive(true);
 		}
 
@@ -94,7 +94,7 @@ public class BaseManager : MonoBehaviour {
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().Cleanse();
 
-			foreach (Transform child in transform) // проходимся по дочерним объектам базы
+			foreach (Transform child in wall.transform) // проходимся по дочерним объектам базы
 				child.gameObject.SetActive(false);
 		}
 
@@ -105,7 +105,7 @@ public class BaseManager : MonoBehaviour {
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().SetPositionOnMatrix(); // выставляем в матрицу
 
-			foreach (Transform child in transform) // проходимся по дочерним объектам базы
+			foreach (Transform child in wall.transform) // проходимся по дочерним объектам базы
 				child.gameObject.SetActive(true);
 		}
 	}

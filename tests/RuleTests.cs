@@ -350,10 +350,16 @@ public class RuleTests : GameTest
 		Assert.True(enemy.transform.GetChild(1).GetComponent<KorablikBonus>().korablikEnemyOn);
 		Assert.True(enemy.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled);
 
+		var baseWall = BaseManager.baseTexture.First(w => w.transform.position == new Vector3(384f, 64f, 0f));
+		Shot(392f, 88f, 0f, true);
+		Shot(408f, 88f, 0f, true);
+		Engine.Run(0.05f);
+		Assert.Equal(2, baseWall.GetComponent<WallCleanse>().wallsAlive);
 		Pick(BonusesTrigger.Types.Base_Defense, enemy);
 		Assert.Equal(0, Map.map[2, 12]);
 		Engine.Run(6.1f);
 		Assert.Equal(5, Map.map[2, 12]);
+		Assert.All(baseWall.parts, part => Assert.True(part.gameObject.activeSelf));
 
 		Pick(BonusesTrigger.Types.Bonus_TimeStop, enemy);
 		Assert.True(tank.GetComponent<PlayerController>().freezePlayer);
