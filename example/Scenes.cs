@@ -365,12 +365,14 @@ public static class Scenes
 		var adsMenu = Make("AdsMenu", canvas, false, true);
 		var buttonsForPeople = Make("ButtonsForPeople", canvas, false, true);
 
-		// Level picker: buttons "1" and "36" hold their number at child 1 and 0, the others at child 2.
+		// Level picker: buttons "1" and "36" hold their number at child 1 and 0, the others at child 2;
+		// the others are locked until ButtonEnabler unlocks them.
 		var picker = Make("LevelPicker", canvas, false, true);
 		picker.AddComponent<ResetBonuses>();
 		for (int level = 1; level <= 36; level++)
 		{
 			var button = Add<Button>(level.ToString(), picker, rect: true);
+			button.interactable = level == 1 || level == 36;
 			var enabler = button.gameObject.AddComponent<ButtonEnabler>();
 			if (level == 1)
 				Make("Image 1", button.gameObject, rect: true);

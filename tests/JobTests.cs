@@ -103,8 +103,10 @@ public class JobTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("Pistolet"));
 		Assert.True(Scenes.Get("Enabled 2").activeSelf);
 		Assert.False(Scenes.Get("Disabled 2").activeSelf);
+		Assert.True(Scenes.Get<Button>("2").interactable);
 		Assert.False(Scenes.Get("Enabled 3").activeSelf);
 		Assert.True(Scenes.Get("Disabled 3").activeSelf);
+		Assert.False(Scenes.Get<Button>("3").interactable);
 		MenuNavigate.currLevelSelected = 2;
 		Engine.Frame();
 		Assert.Equal(Color.red, Scenes.Get<Text>("Number 2").color);
