@@ -14,10 +14,10 @@ public static class Localisation
 		[Languages.English] = new Dictionary<string, string>
 		{
 			["ClassicLevels"] = "Classic levels",
-			["Bonus1"] = "Bonus pack 1",
-			["Bonus2"] = "Bonus pack 2",
-			["Bonus3"] = "Bonus pack 3",
-			["Bonus4"] = "Bonus pack 4",
+			["Bonus1"] = "Bonus 2",
+			["Bonus2"] = "Bonus 3",
+			["Bonus3"] = "Bonus 4",
+			["Bonus4"] = "Bonus 5",
 			["Menu"] = "Menu",
 			["Resume"] = "Resume",
 			["PlayAgain"] = "Play again",
@@ -37,10 +37,10 @@ public static class Localisation
 		[Languages.Chinese] = new Dictionary<string, string>
 		{
 			["ClassicLevels"] = "经典关卡",
-			["Bonus1"] = "奖励包 1",
-			["Bonus2"] = "奖励包 2",
-			["Bonus3"] = "奖励包 3",
-			["Bonus4"] = "奖励包 4",
+			["Bonus1"] = "奖励 2",
+			["Bonus2"] = "奖励 3",
+			["Bonus3"] = "奖励 4",
+			["Bonus4"] = "奖励 5",
 			["Menu"] = "菜单",
 			["Resume"] = "继续",
 			["PlayAgain"] = "重玩",

@@ -576,7 +576,7 @@ public class JobTests : GameTest
 		GameLevelProgress.WordSelected = true;
 		Load("Game");
 		Assert.Equal("Resume", Scenes.Get<Text>("ContinueText").text);
-		Assert.Equal("Bonus pack 1", Scenes.Get<Text>("CurrentWorldText").text);
+		Assert.Equal("Bonus 2", Scenes.Get<Text>("CurrentWorldText").text);
 		Assert.Equal("Play again?", Scenes.Get<Text>("PlayAgainSureText").text);
 
 		var culture = CultureInfo.CurrentUICulture;
