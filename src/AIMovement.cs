@@ -157,9 +157,10 @@ public class AIMovement : MonoBehaviour {
                 }
                 else if (Map.map[y, x] == 11) {
                     // Cells marked 11 are the other three cells of a tank's 2x2 footprint. Those
-                    // next to the start are treated as open so this tank is not blocked by its own
-                    // body.
-                    if (y + 1 == startY || x - 1 == startX || y + 1 == startY && x - 1 == startX)
+                    // of this tank's own footprint (the start row and the one below, the start
+                    // column and the one to its right) are treated as open so this tank is not
+                    // blocked by its own body; other tanks' bodies stay blocked.
+                    if ((y + 1 == startY || y == startY) && (x == startX || x - 1 == startX))
                     {
                         cMap[y, x] = -1;
                         continue;
@@ -224,6 +225,7 @@ public class AIMovement : MonoBehaviour {
                             cMap[y, x - 1] = step + 1;
                         }
                         if (y - 2 >= 0 && x + 1 < Map.mapWidth &&
+                                cMap[y - 1, x] == -1 &&
                                 cMap[y - 2, x] != -2 &&
                                 cMap[y - 2, x] == -1 &&
                                 cMap[y - 2, x] != 0 &&
@@ -235,6 +237,7 @@ public class AIMovement : MonoBehaviour {
                         }
                         if (x + 2 < Map.mapWidth &&
                                 y - 1 >= 0 &&
+                                cMap[y, x + 1] == -1 &&
                                 cMap[y, x + 2] != -2 &&
                                 cMap[y, x + 2] == -1 &&
                                 cMap[y, x + 2] != 0 &&
@@ -329,7 +332,7 @@ public class AIMovement : MonoBehaviour {
                 newY = myPosY + 1;
                 
             }
-            if (weightMap[myPosY + 1, myPosX] == 1 || weightMap[myPosY, myPosX + 1] == 0)
+            if (weightMap[myPosY + 1, myPosX] == 1 || weightMap[myPosY + 1, myPosX] == 0)
             {
                 changeState = 0;
                 
@@ -347,7 +350,7 @@ public class AIMovement : MonoBehaviour {
                 newX = myPosX - 1;
                
             }
-            if (weightMap[myPosY, myPosX - 1] == 1 || weightMap[myPosY, myPosX + 1] == 0)
+            if (weightMap[myPosY, myPosX - 1] == 1 || weightMap[myPosY, myPosX - 1] == 0)
             {
                 changeState = 0;
                 
@@ -365,7 +368,7 @@ public class AIMovement : MonoBehaviour {
                 newY = myPosY - 1;
                
             }
-            if (weightMap[myPosY - 1, myPosX] == 1 || weightMap[myPosY, myPosX + 1] == 0)
+            if (weightMap[myPosY - 1, myPosX] == 1 || weightMap[myPosY - 1, myPosX] == 0)
             {
                 changeState = 0;
                
@@ -400,6 +403,17 @@ public class AIMovement : MonoBehaviour {
             
             yield return true;
         }
+
+        // As in MoveRandom, the old footprint is cleared before the new one is written.
+        Map.map[myPosY, myPosX] = 0;
+        Map.map[myPosY, myPosX + 1] = 0;
+        Map.map[myPosY - 1, myPosX] = 0;
+        Map.map[myPosY - 1, myPosX + 1] = 0;
+
+        Map.map[newY, newX] = 3;
+        Map.map[newY - 1, newX] = 11;
+        Map.map[newY, newX + 1] = 11;
+        Map.map[newY - 1, newX + 1] = 11;
 
         if (newY == 1 && newX == 8)
         {

@@ -28,6 +28,8 @@ public class AITrigger : MonoBehaviour {
 
 	private bool giveScore = true;
 
+	private Coroutine randMove;
+
 	void Start() {
 		if (tankLevel == 2)
 			gameObject.GetComponent<AIMovement>().speedAI = 64f;
@@ -80,7 +82,7 @@ public class AITrigger : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D coll) {
 		// Without the korablik bonus, touching water starts a short random turn away from it.
 		if (transform.GetChild(1).GetComponent<KorablikBonus>().korablikOn == false && coll.tag == "Water")
-			StartCoroutine(RandMove());
+			randMove = StartCoroutine(RandMove());
 
 		// Only bullets not fired by enemies hurt, and never while the tank is invulnerable.
 		if (coll.tag == "Bullet" && coll.gameObject.GetComponent<BulletController>().AIOwner == false && gameObject.GetComponent<AIMovement>().invul == false)
@@ -93,8 +95,8 @@ public class AITrigger : MonoBehaviour {
 	}
 
 	void OnTriggerExit2D(Collider2D coll) {
-		if (transform.GetChild(1).GetComponent<KorablikBonus>().korablikOn == false && coll.tag == "Water")
-			StopCoroutine(RandMove());
+		if (transform.GetChild(1).GetComponent<KorablikBonus>().korablikOn == false && coll.tag == "Water" && randMove != null)
+			StopCoroutine(randMove);
 	}
 
 	/// <summary>
@@ -216,9 +218,8 @@ public class AITrigger : MonoBehaviour {
 	/// </summary>
 	void DieAI(BonusesTrigger.Types type) {
 		if (type == BonusesTrigger.Types.Bonus_DestroyAI && Object.FindObjectOfType<BonusesTrigger>().playerPicked) {
-			giveScore = false;
-
 			if (gameObject.GetComponent<AIMovement>().invul == false && dead == false) {
+				giveScore = false;
 				StartCoroutine(Die());
 			}
 		}
@@ -233,8 +234,8 @@ public class AITrigger : MonoBehaviour {
 
 		for (int i = 0; i < Map.mapHeight; i++) {
 			for (int j = 0; j < Map.mapWidth; j++) {
-				if (Map.map[j, i] == 3 || Map.map[j, i] == 11)
-					Map.map[j, i] = 0;
+				if (Map.map[i, j] == 3 || Map.map[i, j] == 11)
+					Map.map[i, j] = 0;
 			}
 		}
 	}

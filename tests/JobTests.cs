@@ -313,18 +313,31 @@ public class JobTests : GameTest
 		Assert.Equal(Color.white, enemy.transform.GetChild(0).GetComponent<SpriteRenderer>().color);
 		Engine.Run(18f);
 		Assert.NotEqual(AIMovement.states.random, ai.AIState);
+
+		// A finished step marks the tank's new cell in Map.map at once, also in frames with no physics step.
+		Engine.FrameTime = 0.001f;
+		for (int i = 0; i < 4000; i++)
+		{
+			var before = enemy.transform.position;
+			Engine.Frame();
+			if (enemy.transform.position == before && before.x % 32f == 0f && before.y % 32f == 0f)
+				Assert.Equal(3, Map.map[(int)before.y / 32, (int)before.x / 32]);
+		}
 		Assert.Equal(0, Engine.ExceptionCount);
 	}
 
 	[Fact]
 	public void PlayerBulletKillsAnEnemyForPoints()
 	{
-		PlayLevel();
+		var tank = PlayLevel();
 		var enemy = FirstEnemy();
+		// Neither a shot nor the player's destroy-all bonus harms a tank still invulnerable from its spawn.
+		Object.Instantiate(Scenes.Bonuses[(int)BonusesTrigger.Types.Bonus_DestroyAI], tank.transform.position, Quaternion.identity);
 		var center = enemy.transform.position + new Vector3(32f, 0f, 0f);
 		Shot(center.x, center.y, 0f, true);
 		Engine.Run(0.1f);
 		Assert.Equal(1, enemy.GetComponent<AITrigger>().health);
+		Assert.Equal(1, GameLevelProgress.AIAlive);
 
 		Engine.Run(1f);
 		enemy.GetComponent<AITrigger>().bonus = true;
@@ -334,7 +347,7 @@ public class JobTests : GameTest
 		Assert.Equal(0, enemy.GetComponent<AITrigger>().health);
 		Assert.Single(BonusesManager.bonusSpawned);
 		Assert.False(enemy.GetComponent<AITrigger>().bonus);
-		Assert.Equal(100, GameLevelProgress.score);
+		Assert.Equal(500 + 100, GameLevelProgress.score);
 		Assert.Equal(1, GameLevelProgress.FirstAIDead);
 		Assert.Equal(0, GameLevelProgress.AIAlive);
 		Assert.Equal(19, GameLevelProgress.aiCount);

@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,6 +32,35 @@ public class RuleTests : GameTest
 		Assert.Equal(0, map[1, 9]);
 		Assert.Equal(0, NewLoader(7).GetLevelMap(1)[10, 2]);
 		Assert.All(loader.GetLevelMap(999).Cast<int>(), code => Assert.Equal(0, code));
+	}
+
+	/// <summary>The distance map SetWeight builds from the start cell to the target, read before it hands it to MoveAI.</summary>
+	static int[,] Fill(int startX, int startY, int targetX, int targetY)
+	{
+		var fill = (IEnumerator)typeof(AIMovement).GetMethod("SetWeight", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Scenes.Enemies[0].GetComponent<AIMovement>(), new object[] { startX, startY, targetX, targetY });
+		fill.MoveNext();
+		return (int[,])fill.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Single(f => f.FieldType == typeof(int[,])).GetValue(fill);
+	}
+
+	[Fact]
+	public void FloodFillKeepsTheTargetsWeightsAndOtherTanksBlocked()
+	{
+		Map.mapWidth = Map.mapHeight = 26;
+		Map.map = new int[26, 26];
+		for (int y = 0; y < 3; y++)
+			for (int x = 11; x < 14; x++)
+				Map.map[y, x] = 5;
+		foreach (var (x, y) in new[] { (2, 20), (20, 20) })
+		{
+			Map.map[y, x] = 3;
+			Map.map[y, x + 1] = Map.map[y - 1, x] = Map.map[y - 1, x + 1] = 11;
+		}
+		var weights = Fill(2, 20, 8, 1);
+		Assert.Equal(0, weights[1, 8]);
+		Assert.Equal(1, weights[1, 9]);
+		Assert.True(weights[20, 2] > 0);
+		Assert.Equal(-2, weights[19, 20]);
+		Assert.Equal(-2, weights[19, 21]);
 	}
 
 	[Fact]
@@ -293,6 +324,8 @@ public class RuleTests : GameTest
 	{
 		var tank = PlayLevel();
 		var controller = tank.GetComponent<PlayerController>();
+		// Enough lives that the idle tank, shot at over the minute this takes, stays in the game.
+		GameLevelProgress.playerLifes = 9;
 		Engine.Run(2f);
 
 		Pick(BonusesTrigger.Types.Bonus_UpTank, tank);
@@ -366,8 +399,9 @@ public class RuleTests : GameTest
 		Engine.Run(5.6f);
 		Assert.False(tank.GetComponent<PlayerController>().freezePlayer);
 
+		int lives = GameLevelProgress.playerLifes;
 		Pick(BonusesTrigger.Types.Bonus_DestroyAI, enemy);
-		Assert.Equal(2, GameLevelProgress.playerLifes);
+		Assert.Equal(lives - 1, GameLevelProgress.playerLifes);
 		Assert.Equal(0, Engine.ExceptionCount);
 	}
 }
