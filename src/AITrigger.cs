@@ -217,7 +217,7 @@ public class AITrigger : MonoBehaviour {
 	/// points.
 	/// </summary>
 	void DieAI(BonusesTrigger.Types type) {
-		if (type == BonusesTrigger.Types.Bonus_DestroyAI && Object.FindObjectOfType<BonusesTrigger>().playerPicked) {
+		if (type == BonusesTrigger.Types.Bonus_DestroyAI && BonusesTrigger.lastPicked.playerPicked) {
 			if (gameObject.GetComponent<AIMovement>().invul == false && dead == false) {
 				giveScore = false;
 				StartCoroutine(Die());

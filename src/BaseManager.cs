@@ -20,10 +20,13 @@ public class BaseManager : MonoBehaviour {
 
 	// Метод переключения режима неуязвимости базы
 	void ToogleState(BonusesTrigger.Types type) {
-		if (type == BonusesTrigger.Types.Base_Defense && Object.FindObjectOfType<BonusesTrigger>().playerPicked) {
+		// A new pickup stops the fortification or stripping still running from an earlier one.
+		if (type == BonusesTrigger.Types.Base_Defense && BonusesTrigger.lastPicked.playerPicked) {
+			StopAllCoroutines();
 			StartCoroutine(Fortify());
 		}
-		else if (type == BonusesTrigger.Types.Base_Defense && !Object.FindObjectOfType<BonusesTrigger>().playerPicked) {
+		else if (type == BonusesTrigger.Types.Base_Defense && !BonusesTrigger.lastPicked.playerPicked) {
+			StopAllCoroutines();
 			StartCoroutine(DeFortify());
 		}
 	}

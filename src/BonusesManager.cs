@@ -20,12 +20,12 @@ public class BonusesManager : MonoBehaviour {
 	/// Adds a life only when the player, not an enemy, took the bonus.
 	/// </summary>
 	void LifeUP(BonusesTrigger.Types type) {
-		if (type == BonusesTrigger.Types.Bonus_Life && Object.FindObjectOfType<BonusesTrigger>().playerPicked)
+		if (type == BonusesTrigger.Types.Bonus_Life && BonusesTrigger.lastPicked.playerPicked)
 			GameLevelProgress.playerLifes += 1; // Прибавляем жизнь
 	}
 
 	void UpTank(BonusesTrigger.Types type) {
-		if (type == BonusesTrigger.Types.Bonus_UpTank && Object.FindObjectOfType<BonusesTrigger>().playerPicked) {
+		if (type == BonusesTrigger.Types.Bonus_UpTank && BonusesTrigger.lastPicked.playerPicked) {
 			GameObject Player = GameObject.FindGameObjectWithTag("Player");
 
 			// The tank level caps at 4; at the cap the current level animation is simply

@@ -25,9 +25,15 @@ public class BonusesTrigger : MonoBehaviour
 
     public bool playerPicked = false;
 
+    /// <summary>
+    /// The bonus being picked up, set before OnBonusPickedUp is raised, so listeners read who took
+    /// this one and not another bonus left in the scene.
+    /// </summary>
+    public static BonusesTrigger lastPicked;
+
     public Types type;
 
-    GameObject player;
+    public GameObject player;
 	void OnTriggerEnter2D(Collider2D coll)
 	{
 		if (coll.tag == "Player")
@@ -91,6 +97,7 @@ public class BonusesTrigger : MonoBehaviour
 	/// </summary>
 	void SendEvent()
 	{
+		lastPicked = this;
 		if (OnBonusPickedUp != null && type != Types.Bonus_TimeStop && type != Types.Bonus_Kaska)
 		{
 			OnBonusPickedUp(type);
@@ -173,8 +180,6 @@ public class BonusesTrigger : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		Object.FindObjectOfType<PlayerController>().gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 		yield return new WaitForSeconds(0.5f);
-		Object.FindObjectOfType<PlayerController>().gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
-		yield return new WaitForSeconds(0.5f);
 		Object.FindObjectOfType<PlayerController>().gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 		yield return new WaitForSeconds(0.5f);
 		Object.FindObjectOfType<PlayerController>().gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
@@ -182,6 +187,8 @@ public class BonusesTrigger : MonoBehaviour
 		Object.FindObjectOfType<PlayerController>().gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 		yield return new WaitForSeconds(0.5f);
 		Object.FindObjectOfType<PlayerController>().gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
+		yield return new WaitForSeconds(0.5f);
+		Object.FindObjectOfType<PlayerController>().gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;
 		yield return new WaitForSeconds(0.5f);
 	}
 }

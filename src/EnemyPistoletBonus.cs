@@ -12,21 +12,14 @@ public class EnemyPistoletBonus : MonoBehaviour
     }
     /// <summary>
     /// Reacts to every pickup event but acts only on the pistol bonus when the player did not take
-    /// it, that is when an enemy got it.
+    /// it, and only on the enemy that touched it.
     /// </summary>
     void Pistolet(BonusesTrigger.Types type)
     {
-        if (type == BonusesTrigger.Types.Bonus_Pistol && FindObjectOfType<BonusesTrigger>().playerPicked == false)
+        if (type == BonusesTrigger.Types.Bonus_Pistol && BonusesTrigger.lastPicked.playerPicked == false && BonusesTrigger.lastPicked.player == gameObject)
         {
             pistoleteOn = true;
-            // FindGameObjectWithTag returns a single object, so the power-up lands on whichever
-            // tagged enemy it finds first, not on the one that touched the bonus.
-            GameObject enemis = GameObject.FindGameObjectWithTag("Enemy");         
-           
-            if (enemis.GetComponent<EnemyPistoletBonus>().pistoleteOn == false)
-            {
-                enemis = GameObject.FindGameObjectWithTag("Enemy");
-            }
+            GameObject enemis = gameObject;
             // Tints the first child's sprite, sets health to 5 and starts the animator flag that
             // marks the powered enemy.
             enemis.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(0.05f, 1, 0f);

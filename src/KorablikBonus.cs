@@ -22,9 +22,9 @@ public class KorablikBonus : MonoBehaviour
     {
         if (type == BonusesTrigger.Types.Bonus_Korablik)
         {
-            // Only a player pickup stores the "Korablik" pref and makes the player invulnerable.
-            // It does not affect enemies.
-            if (FindObjectOfType<BonusesTrigger>().playerPicked == true)
+            // Only a player pickup stores the "Korablik" pref and makes the player invulnerable,
+            // and only the player's own boat turns on: enemy boats are left alone.
+            if (BonusesTrigger.lastPicked.playerPicked == true && GetComponentInParent<PlayerController>() != null)
             {
                 PlayerPrefs.SetInt("Korablik", 1);
                 FindObjectOfType<PlayerController>().GetComponent<PlayerController>().invul = true;

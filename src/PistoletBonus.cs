@@ -21,7 +21,7 @@ public class PistoletBonus : MonoBehaviour
         // Acts only on a pistol bonus picked by the player. It saves "Pistolet" = 1, jumps the
         // tank to level 4 and swaps the animator flag (for example isLevel2 off, isLevel4 on),
         // then makes the player invulnerable.
-        if (type == BonusesTrigger.Types.Bonus_Pistol && FindObjectOfType<BonusesTrigger>().playerPicked)
+        if (type == BonusesTrigger.Types.Bonus_Pistol && BonusesTrigger.lastPicked.playerPicked)
         {
             PlayerPrefs.SetInt("Pistolet", 1);
             string currLevel = "isLevel" + GameLevelProgress.playerTankLevel.ToString();

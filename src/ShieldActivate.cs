@@ -3,17 +3,19 @@ using UnityEngine;
 
 public class ShieldActivate : MonoBehaviour {
     /// <summary>
-    /// Reacts only to Bonus_Kaska, and only when the first BonusesTrigger found reports a player
+    /// Reacts only to Bonus_Kaska, and only when the bonus being picked up reports a player
     /// pickup. A PlayerController in the parents is made invulnerable while the shield is shown.
     /// </summary>
     public void Shield(BonusesTrigger.Types type) {
         if (type == BonusesTrigger.Types.Bonus_Kaska) {
-            if (FindObjectOfType<BonusesTrigger>().playerPicked) {
+            if (BonusesTrigger.lastPicked.playerPicked) {
                 GetComponent<Animator>().SetBool("shieldActive", true);
                 if(GetComponentInParent<PlayerController>() != null) {
                     GetComponentInParent<PlayerController>().invul = true;
                 }
                 
+                // A new shield restarts the 10 s instead of being ended by the earlier one.
+                StopAllCoroutines();
                 StartCoroutine(ShieldWait());
             }
         }
@@ -26,6 +28,9 @@ public class ShieldActivate : MonoBehaviour {
     IEnumerator ShieldWait() {
         yield return new WaitForSeconds(10f);
         GetComponent<Animator>().SetBool("shieldActive", false);
+        if(GetComponentInParent<PlayerController>() == null) {
+            yield break;
+        }
         if(PlayerPrefs.GetInt("Korablik") == 0 || PlayerPrefs.HasKey("Korablik") == false) {
             GetComponentInParent<PlayerController>().invul = false;
         }

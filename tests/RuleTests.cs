@@ -170,11 +170,13 @@ public class RuleTests : GameTest
 	public void BoatTakesTheHitInsteadOfTheTank()
 	{
 		var tank = PlayLevel();
+		var enemy = FirstEnemy();
 		Engine.Run(2f);
 		Object.Instantiate(Scenes.Bonuses[(int)BonusesTrigger.Types.Bonus_Korablik], tank.transform.position, Quaternion.identity);
 		Engine.Run(0.05f);
 		var boat = tank.transform.GetChild(6).GetComponent<KorablikBonus>();
 		Assert.True(boat.korablikOn);
+		Assert.False(enemy.transform.GetChild(1).GetComponent<KorablikBonus>().korablikOn);
 		Assert.True(boat.KBS.enabled);
 		Assert.Equal(1, PlayerPrefs.GetInt("Korablik"));
 		Assert.True(tank.GetComponent<PlayerController>().invul);
@@ -367,7 +369,9 @@ public class RuleTests : GameTest
 	{
 		var tank = PlayLevel();
 		var enemy = FirstEnemy();
-		Engine.Run(1.1f);
+		Engine.Run(3.5f);
+		var other = SpawnManager.tanks[1];
+		Assert.True(other.activeSelf);
 
 		Pick(BonusesTrigger.Types.Bonus_Life, enemy);
 		Assert.Equal(0, GameLevelProgress.score);
@@ -375,6 +379,8 @@ public class RuleTests : GameTest
 		Pick(BonusesTrigger.Types.Bonus_Pistol, enemy);
 		Assert.Equal(5, enemy.GetComponent<AITrigger>().health);
 		Assert.True(enemy.GetComponent<Animator>().GetBool("PistoletikOn"));
+		Assert.Equal(1, other.GetComponent<AITrigger>().health);
+		Assert.False(other.GetComponent<Animator>().GetBool("PistoletikOn"));
 		Pick(BonusesTrigger.Types.Bonus_Kaska, enemy);
 		Assert.True(enemy.GetComponent<AIMovement>().invul);
 		Engine.Run(5.1f);
