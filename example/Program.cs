@@ -40,7 +40,7 @@ public static class Program
 
 	static int Main()
 	{
-		UnityEngine.Random.InitState(7);
+		UnityEngine.Random.InitState(5);
 		Scenes.Register();
 		SceneManager.LoadScene(0);
 		Engine.Frame();

@@ -442,6 +442,8 @@ public static class Scenes
 		progress.PlayController = scripts;
 		progress.GameOverSprite = gameOverSprite;
 		progress.adsMenu = adsMenu;
+		Add<Button>("AdsYes", adsMenu, rect: true).onClick.AddListener(progress.adsYes);
+		Add<Button>("AdsNo", adsMenu, rect: true).onClick.AddListener(progress.adsNo);
 		progress.menuBtn = menuButton;
 		progress.pauseBtn = pauseButton;
 		manager.AddComponent<BonusesManager>();

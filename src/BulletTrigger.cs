@@ -16,7 +16,8 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 
     /// <summary>
     /// Runs once per contact; every path that reaches the end decrements the player's bullet count,
-    /// including early returns skipped only for the player-owned branches below.
+    /// including early returns skipped only for the player-owned branches below, except a bonus,
+    /// which the bullet flies through.
     /// </summary>
     void OnTriggerEnter2D(Collider2D coll) {						// при первом контакте
         // An inactive bullet can still receive a trigger callback in the same physics step, so
@@ -126,7 +127,7 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 		}
 		// The counter is floored at zero, so repeated callbacks for the same bullet cannot make it
 		// negative.
-		if (GetComponent<BulletController>().playerOwner && BulletController.BulletsFromPlayer > 0)
+		if (coll.tag != "Bonus" && GetComponent<BulletController>().playerOwner && BulletController.BulletsFromPlayer > 0)
 			BulletController.BulletsFromPlayer--;
     }
 
@@ -152,7 +153,8 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 		
 		if(coll.tag!="Bullet"&&coll.tag!="Bonus")
 		{
-			// An AI bullet that touches an invulnerable player is absorbed without an explosion.
+			// An AI bullet that touches an invulnerable player is stopped here, and the checks below
+			// still run: they are the only way such a tank loses its level 4 or its boat.
 			if(coll.tag=="Player"&&coll.GetComponent<PlayerController>().invul&&!gameObject.GetComponent<BulletController>().playerOwner)
 				gameObject.SetActive(false);
 			else
@@ -246,7 +248,9 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 			}
 		}
 
-		if (GetComponent<BulletController>().playerOwner && BulletController.BulletsFromPlayer > 0)
+		// Stay repeats every physics step while the bullet flies on, so a slot is freed only in the
+		// step that stops it.
+		if (!gameObject.activeSelf && GetComponent<BulletController>().playerOwner && BulletController.BulletsFromPlayer > 0)
 			BulletController.BulletsFromPlayer--;
 	}
 

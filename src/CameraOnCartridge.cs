@@ -22,7 +22,7 @@ public class CameraOnCartridge : MonoBehaviour {
 		if (Cartridge.transform.position.y > mainCam.transform.position.y + 575)
 		{
 			Cartridge.transform.position = new Vector3(Cartridge.transform.position.x,Cartridge.transform.position.y-50,100);						// если камера вписалась, то возвращаем положение камер в изначальный вид
-			Vector2 NexPos = new Vector3(Cartridge.transform.position.x, Cartridge.transform.position.y, -100);
+			Vector3 NexPos = new Vector3(Cartridge.transform.position.x, Cartridge.transform.position.y, -100);
 			forCartridge.transform.position = NexPos;
 		}
 		else if (!started)

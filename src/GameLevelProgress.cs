@@ -136,10 +136,10 @@ public class GameLevelProgress : MonoBehaviour
         if (aiCount == 0)
         {
             gameOverState = true;
-            // FixedUpdate keeps running until WaitTillClear sets clearStarted after its first 1 s
-            // wait, so this coroutine can be started several times during that second.
+            // clearStarted is set as the clear starts, so later physics steps do not start it again.
             if (!clearStarted)
             {
+                clearStarted = true;
                 PlayerTrigger.gameProgress.disableMenuPause();
                 StartCoroutine(WaitTillClear());
             }
@@ -162,9 +162,8 @@ public class GameLevelProgress : MonoBehaviour
             menuBtn.interactable = false;
             pauseBtn.interactable = false;
             AudioListener.volume = 0;
-            // adsNo runs right after the menu opens, so it unfreezes time, hides the menu again
-            // and starts noAdsCor in the same call.
-            adsNo();
+            // The menu stays until the player takes the rewarded continue (adsYes) or declines it
+            // (adsNo, which goes on to the game over).
 
 
         }

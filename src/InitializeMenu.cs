@@ -83,7 +83,7 @@ public class InitializeMenu : MonoBehaviour
 			AudioListener.volume = 1f;
 		}
 	}
-	private void FixedUpdate()
+	private void Update()
 	{
 		// Escape swaps the Exit and Qcoin objects for the exit confirmation, and
 		// ButtonReturnToGame swaps them back.

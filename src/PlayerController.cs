@@ -292,7 +292,7 @@ public class PlayerController : MonoBehaviour
         if (direction == "up")
         {
             // The bounds check comes before the weight lookup so the array index stays in range.
-            if (playerY + 1 <= 25 && playerX + 1 <= 24)
+            if (playerY + 1 <= 25 && playerX + 1 <= 25)
             {
                 if (weightMapPlayer[playerY + 1, playerX] == -1 && weightMapPlayer[playerY + 1, playerX + 1] == -1)
                 {
@@ -319,7 +319,7 @@ public class PlayerController : MonoBehaviour
         }
         if (direction == "down")
         {
-            if (playerY - 2 >= 1 && playerX + 1 <= 24)
+            if (playerY - 2 >= 1 && playerX + 1 <= 25)
             {
                 if (weightMapPlayer[playerY - 2, playerX] == -1 && weightMapPlayer[playerY - 2, playerX + 1] == -1)
                 {
@@ -344,7 +344,7 @@ public class PlayerController : MonoBehaviour
         }
         if (direction == "right")
         {
-            if (playerY - 1 >= 1 && playerX + 2 <= 24)
+            if (playerY - 1 >= 1 && playerX + 2 <= 25)
             {
                 if (weightMapPlayer[playerY, playerX + 2] == -1 && weightMapPlayer[playerY - 1, playerX + 2] == -1)
                 {

@@ -43,9 +43,16 @@ public class PlayerInput : MonoBehaviour
         // Any name other than "Fire1" is handled as the second button.
         if(buttonName == "Fire1")
         {
-            if(GameObject.Find("PlayerFirstTankPrefab(Clone)").GetComponent<WeaponController>() == null)
+            // The weapon is looked up on every press, so a press before Update has cached it, or
+            // with no tank in the scene, does not call Fire on nothing.
+            GameObject playerTank = GameObject.Find("PlayerFirstTankPrefab(Clone)");
+            if(playerTank != null)
             {
-                wC = GameObject.Find("PlayerFirstTankPrefab(Clone)").gameObject.AddComponent(typeof(WeaponController)) as WeaponController;
+                wC = playerTank.GetComponent<WeaponController>();
+            }
+            if(playerTank != null && wC == null)
+            {
+                wC = playerTank.AddComponent(typeof(WeaponController)) as WeaponController;
             }
             // The "Buttons" preference picks the layout. "00" uses the small buttons and every
             // other value uses the big ones.
@@ -57,7 +64,10 @@ public class PlayerInput : MonoBehaviour
             {
                 BigButtonFireClicked.SetActive(true);
             }
-            wC.Fire();
+            if (wC != null)
+            {
+                wC.Fire();
+            }
         }
         else
         {
@@ -69,15 +79,23 @@ public class PlayerInput : MonoBehaviour
             {
                 BigButtonFireClicked2.SetActive(true);
             }
-            wC.Fire();
+            if (wC != null)
+            {
+                wC.Fire();
+            }
         }
     }
 
     void Fire1()
     {
-        if (GameObject.Find("PlayerFirstTankPrefab(Clone)").GetComponent<WeaponController>() == null)
+        GameObject playerTank = GameObject.Find("PlayerFirstTankPrefab(Clone)");
+        if (playerTank != null)
         {
-            wC = GameObject.Find("PlayerFirstTankPrefab(Clone)").gameObject.AddComponent(typeof(WeaponController)) as WeaponController;
+            wC = playerTank.GetComponent<WeaponController>();
+        }
+        if (playerTank != null && wC == null)
+        {
+            wC = playerTank.AddComponent(typeof(WeaponController)) as WeaponController;
         }
         if (PlayerPrefs.GetString("Buttons") == "00")
         {
@@ -87,7 +105,10 @@ public class PlayerInput : MonoBehaviour
         {
             BigButtonFireClicked.SetActive(true);
         }
-        wC.Fire();
+        if (wC != null)
+        {
+            wC.Fire();
+        }
     }
 
     public void UnClickFire1()
@@ -112,7 +133,10 @@ public class PlayerInput : MonoBehaviour
         {
             BigButtonFireClicked2.SetActive(true);
         }
-        wC.Fire();
+        if (wC != null)
+        {
+            wC.Fire();
+        }
     }
 
     public void UnClick()

@@ -51,7 +51,8 @@ public class WallTrigger : MonoBehaviour {
     }
 
     /// <summary>
-    /// Switching to steel also brings back a part hidden by earlier hits.
+    /// Switching to steel also brings back a part hidden by earlier hits, and counts it alive again
+    /// in its block.
     /// </summary>
     public void ChangeState(bool isInvulnarable) {
         this.isInvulnarable = isInvulnarable;
@@ -65,6 +66,7 @@ public class WallTrigger : MonoBehaviour {
             if (!gameObject.activeSelf)
             {
                 gameObject.SetActive(true);
+                GetComponentsInParent<WallCleanse>(true)[0].wallsAlive++;
             }
         }
     }

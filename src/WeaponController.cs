@@ -82,9 +82,9 @@ public class WeaponController : MonoBehaviour
             StartOnShoot();
             firstShootDone = true;
         }
-        // Below level 3 only the first bullet is used. A shot needs it inactive and the 0.25 s
-        // cooldown over.
-        if (GameLevelProgress.playerTankLevel < 3)
+        // Below level 3 and without the pistol only the first bullet is used. A shot needs it
+        // inactive and the 0.25 s cooldown over.
+        if (GameLevelProgress.playerTankLevel < 3 && PlayerPrefs.GetInt("Pistolet") != 1)
         {
             if(bulletInUse.activeSelf)
             {

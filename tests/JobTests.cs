@@ -68,6 +68,8 @@ public class JobTests : GameTest
 		Assert.Equal(new[] { "CLASSIC", "BONUS 2", "BONUS 3" }, new[] { "CartridgeLabel1", "CartridgeLabel2", "CartridgeLabel3" }.Select(n => Scenes.Get<Text>(n).text));
 		Assert.True(Scenes.Get("Cartridge Camera").activeSelf);
 		Assert.False(Scenes.Get("Main Camera").activeSelf);
+		Engine.Frame();
+		Assert.Equal(-100f, Scenes.Get("Cartridge Camera").transform.position.z);
 		Engine.Run(0.5f);
 		Assert.True(Scenes.Get("Carousel").activeSelf);
 		Assert.False(Scenes.Get<Animator>("CarouselAnimator").enabled);
@@ -221,9 +223,12 @@ public class JobTests : GameTest
 
 		Engine.Run(1f);
 		GameLevelProgress.playerTankLevel = 3;
+		Object.Instantiate(Scenes.Bonuses[(int)BonusesTrigger.Types.Bonus_Life], tank.transform.position + new Vector3(16f, 120f, 0f), Quaternion.identity);
 		input.PressButton("Fire1");
 		Engine.Run(0.17f);
 		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Bullet").Length);
+		// The first bullet has flown through the bonus, which frees no slot.
+		Assert.Equal(2, BulletController.BulletsFromPlayer);
 
 		Engine.Run(1f);
 		GameLevelProgress.playerLifes = 0;
@@ -459,6 +464,12 @@ public class JobTests : GameTest
 		var sprite = Scenes.Get("GameOverSprite").transform;
 		float spriteY = sprite.position.y;
 		Shot(tank.transform.position.x + 32f, tank.transform.position.y, 180f, false);
+		// The last life lost offers the rewarded continue and waits; declining it goes on to the game over.
+		Engine.Run(0.5f);
+		Assert.True(Scenes.Get("AdsMenu").activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Scenes.Get<Button>("AdsNo").onClick.Invoke();
+		Assert.False(Scenes.Get("AdsMenu").activeSelf);
 		Engine.Run(0.5f);
 		Assert.True(sprite.position.y > spriteY);
 		Engine.Run(3f);

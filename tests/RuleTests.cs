@@ -343,6 +343,12 @@ public class RuleTests : GameTest
 		Assert.All(BaseManager.baseTexture, w => Assert.True(w.isInvulnarable));
 		Engine.Run(17.2f);
 		Assert.All(BaseManager.baseTexture, w => Assert.False(w.isInvulnarable));
+		// A part shot away while the walls blink back to brick returns with the steel and counts again.
+		var baseWall = BaseManager.baseTexture.First(w => w.transform.position == new Vector3(384f, 64f, 0f));
+		Shot(392f, 88f, 0f, true);
+		Engine.Run(0.4f);
+		Assert.All(baseWall.parts, part => Assert.True(part.gameObject.activeSelf));
+		Assert.Equal(4, baseWall.GetComponent<WallCleanse>().wallsAlive);
 
 		Pick(BonusesTrigger.Types.Bonus_TimeStop, tank);
 		Assert.True(GameLevelProgress.timeStop);
