@@ -330,8 +330,8 @@ public class GameLevelProgress : MonoBehaviour
     IEnumerator WaitTillClearGameOver()
     {
         GameObject.Find("Sound - PlayerMove").GetComponent<AudioSource>().Stop();
-        // Unlike WaitTillClear, clearStarted is set before the wait, so the game-over path cannot
-        // start a second clear.
+        // As on the level-clear path, clearStarted is set before the wait, so a second clear cannot
+        // start.
         clearStarted = true;
         yield return new WaitForSeconds(3f);
         foreach (GameObject go in Map.allObject)

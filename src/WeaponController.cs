@@ -104,8 +104,8 @@ public class WeaponController : MonoBehaviour
         }
         else if (GameLevelProgress.playerTankLevel > 2 || PlayerPrefs.GetInt("Pistolet") == 1)
         {
-            // From level 3, two bullets may fly together. The second follows 0.15 s after the
-            // first when the first is already out.
+            // From level 3, or with the pistol, two bullets may fly together. The second follows
+            // 0.15 s after the first when the first is already out.
             if (BulletController.BulletsFromPlayer < 2)
             {
                 if (bulletInUse.activeSelf == true && bulletInUse2.activeSelf == false)
