@@ -11,7 +11,7 @@ public class AIMovement : MonoBehaviour {
 
     #region def
 
-    public static List<GameObject> sadasd = new List<GameObject>();
+    public static List<GameObject> debugLabels = new List<GameObject>();
     public GameObject asdf;
     public bool debug;
     public bool check;
@@ -195,7 +195,7 @@ public class AIMovement : MonoBehaviour {
                     var blockPos = new Vector3(16 + (x * 32), y * 32, 0);
                     var spaceObj = Instantiate(asdf, blockPos, Quaternion.identity);
                     spaceObj.GetComponent<Canvas>().GetComponentInChildren<Text>().text = cMap[y, x].ToString();
-                    sadasd.Add(spaceObj);
+                    debugLabels.Add(spaceObj);
                 }
             }
         }
@@ -447,12 +447,12 @@ public class AIMovement : MonoBehaviour {
             moving = false;
             SMove.Pause();
         }
-        // sadasd is static, so this clears debug labels placed by every tank, not only this one.
-        foreach (GameObject a in sadasd)
+        // debugLabels is static, so this clears debug labels placed by every tank, not only this one.
+        foreach (GameObject a in debugLabels)
         {
             Destroy(a);
         }
-        sadasd.Clear();
+        debugLabels.Clear();
         tX = PlayerController.playerX;
         tY = PlayerController.playerY;
         if (AIState == states.targetPlayer && changeState < 10)

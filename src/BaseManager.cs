@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class BaseManager : MonoBehaviour {
 	// ---- Ссыка на компонент Wall базы -------------------------------- xD
-	public static List<Wall> baseTexture = new List<Wall>();
+	public static List<Wall> baseWalls = new List<Wall>();
 
 	void OnEnable() {
 		BonusesTrigger.OnBonusPickedUp += ToogleState;
@@ -36,7 +36,7 @@ public class BaseManager : MonoBehaviour {
 	/// steps and ends vulnerable.
 	/// </summary>
 	IEnumerator Fortify() {
-		foreach (Wall wall in baseTexture) {
+		foreach (Wall wall in baseWalls) {
 			wall.gameObject.SetActive(true);
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().SetPositionOnMatrix(); // выставляем в матрицу
@@ -69,7 +69,7 @@ public class BaseManager : MonoBehaviour {
 	/// walls restored.
 	/// </summary>
 	IEnumerator DeFortify() {
-		foreach (Wall wall in baseTexture) {
+		foreach (Wall wall in baseWalls) {
 			wall.gameObject.SetActive(true);
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().Cleanse();
@@ -81,7 +81,7 @@ public class BaseManager : MonoBehaviour {
 		ToggleBaseFortifications(false); // отключаем неуязвимость базы
 		yield return new WaitForSeconds(5f);
 
-		foreach (Wall wall in baseTexture) {
+		foreach (Wall wall in baseWalls) {
 			wall.gameObject.SetActive(true);
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().SetPositionOnMatrix(); // выставляем в матрицу
@@ -92,7 +92,7 @@ public class BaseManager : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.5f);
 
-		foreach (Wall wall in baseTexture) {
+		foreach (Wall wall in baseWalls) {
 			wall.gameObject.SetActive(true);
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().Cleanse();
@@ -103,7 +103,7 @@ public class BaseManager : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.5f);
 
-		foreach (Wall wall in baseTexture) {
+		foreach (Wall wall in baseWalls) {
 			wall.gameObject.SetActive(true);
 			wall.gameObject.GetComponent<WallCleanse>().wallsAlive = 4;
 			wall.gameObject.GetComponent<WallCleanse>().SetPositionOnMatrix(); // выставляем в матрицу
@@ -117,7 +117,7 @@ public class BaseManager : MonoBehaviour {
 	/// Applies one invulnerability state to every registered base wall.
 	/// </summary>
 	void ToggleBaseFortifications(bool isInvulnarable) {
-		foreach (Wall wall in baseTexture) {
+		foreach (Wall wall in baseWalls) {
 			wall.SetState(isInvulnarable);
 		}
 	}

@@ -263,7 +263,7 @@ public class GameLevelProgress : MonoBehaviour
             Destroy(go);
         }
 
-        foreach (GameObject go in AIMovement.sadasd)
+        foreach (GameObject go in AIMovement.debugLabels)
         {
             Destroy(go);
         }
@@ -300,7 +300,7 @@ public class GameLevelProgress : MonoBehaviour
         }
 
         // Destroy on a Wall removes only that component, not its GameObject.
-        foreach (Wall wall in BaseManager.baseTexture)
+        foreach (Wall wall in BaseManager.baseWalls)
         {
             Destroy(wall);
         }
@@ -309,13 +309,13 @@ public class GameLevelProgress : MonoBehaviour
 
         // Each list is cleared only after its loop ends; destroyed entries left in the static
         // lists would survive into the next round as missing references.
-        BaseManager.baseTexture.Clear();
+        BaseManager.baseWalls.Clear();
         BonusesManager.bonusSpawned.Clear();
         AIMovement.bullets.Clear();
         InterfaceAI.InterfaceAIList.Clear();
         Map.spawnObjects.Clear();
         Map.allObject.Clear();
-        AIMovement.sadasd.Clear();
+        AIMovement.debugLabels.Clear();
         AITrigger.blowList.Clear();
         SpawnManager.tanks.Clear();
 
@@ -339,7 +339,7 @@ public class GameLevelProgress : MonoBehaviour
             Destroy(go);
         }
 
-        foreach (GameObject go in AIMovement.sadasd)
+        foreach (GameObject go in AIMovement.debugLabels)
         {
             Destroy(go);
         }
@@ -375,20 +375,20 @@ public class GameLevelProgress : MonoBehaviour
             Destroy(go);
         }
 
-        foreach (Wall wall in BaseManager.baseTexture)
+        foreach (Wall wall in BaseManager.baseWalls)
         {
             Destroy(wall);
         }
 
 
 
-        BaseManager.baseTexture.Clear();
+        BaseManager.baseWalls.Clear();
         BonusesManager.bonusSpawned.Clear();
         AIMovement.bullets.Clear();
         InterfaceAI.InterfaceAIList.Clear();
         Map.spawnObjects.Clear();
         Map.allObject.Clear();
-        AIMovement.sadasd.Clear();
+        AIMovement.debugLabels.Clear();
         AITrigger.blowList.Clear();
         SpawnManager.tanks.Clear();
 

@@ -53,7 +53,7 @@ public class Map : MonoBehaviour
                 var spawnedObject = Instantiate(go, pos, Quaternion.identity);
                 if (spawnedObject.GetComponent<Block>().mapId == 5)
                 {
-                    BaseManager.baseTexture.Add(spawnedObject.GetComponent<Wall>());
+                    BaseManager.baseWalls.Add(spawnedObject.GetComponent<Wall>());
                 }
                 // Spawn points are kept in spawnObjects and their cell is cleared to 0, so map
                 // sees that cell as empty.

@@ -354,7 +354,7 @@ public class MenuNavigate : MonoBehaviour
         {
             Destroy(go);
         }
-        foreach (GameObject go in AIMovement.sadasd)
+        foreach (GameObject go in AIMovement.debugLabels)
         {
             Destroy(go);
         }
@@ -383,17 +383,17 @@ public class MenuNavigate : MonoBehaviour
         {
             Destroy(go);
         }
-        foreach (Wall go in BaseManager.baseTexture)
+        foreach (Wall go in BaseManager.baseWalls)
         {
             Destroy(go);
         }
-        BaseManager.baseTexture.Clear();
+        BaseManager.baseWalls.Clear();
         BonusesManager.bonusSpawned.Clear();
         AIMovement.bullets.Clear();
         InterfaceAI.InterfaceAIList.Clear();
         Map.spawnObjects.Clear();
         Map.allObject.Clear();
-        AIMovement.sadasd.Clear();
+        AIMovement.debugLabels.Clear();
         AITrigger.blowList.Clear();
         SpawnManager.tanks.Clear();
         PlayerController.permissionActions = true;

@@ -38,11 +38,11 @@ public abstract class GameTest
 		SpawnManager.tanks.Clear();
 		InterfaceAI.InterfaceAIList.Clear();
 		AIMovement.bullets.Clear();
-		AIMovement.sadasd.Clear();
+		AIMovement.debugLabels.Clear();
 		AIMovement.moving = false;
 		AITrigger.blowList.Clear();
 		BonusesManager.bonusSpawned.Clear();
-		BaseManager.baseTexture.Clear();
+		BaseManager.baseWalls.Clear();
 		BonusesTrigger.OnBonusPickedUp = null;
 		BulletController.BulletsFromPlayer = 0;
 		RateMessageControl.Shown = false;

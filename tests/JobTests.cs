@@ -146,7 +146,7 @@ public class JobTests : GameTest
 		Assert.Equal(0, Map.map[25, 12]);
 		Assert.Equal(3, Map.spawnObjects.Count);
 		Assert.Equal(new Vector3(384f, 800f, 0f), Map.spawnObjects[1].transform.position);
-		Assert.Equal(8, BaseManager.baseTexture.Count);
+		Assert.Equal(8, BaseManager.baseWalls.Count);
 		Assert.Contains(Map.allObject, o => o.name == "Brick(Clone)" && o.transform.position == new Vector3(64f, 736f, 0f));
 		Assert.True(Scenes.Get<Button>("PauseButton").interactable);
 		Assert.True(Scenes.Get<Button>("MenuButton").interactable);

@@ -340,11 +340,11 @@ public class RuleTests : GameTest
 		Assert.False(controller.invul);
 
 		Pick(BonusesTrigger.Types.Base_Defense, tank);
-		Assert.All(BaseManager.baseTexture, w => Assert.True(w.isInvulnarable));
+		Assert.All(BaseManager.baseWalls, w => Assert.True(w.isInvulnarable));
 		Engine.Run(17.2f);
-		Assert.All(BaseManager.baseTexture, w => Assert.False(w.isInvulnarable));
+		Assert.All(BaseManager.baseWalls, w => Assert.False(w.isInvulnarable));
 		// A part shot away while the walls blink back to brick returns with the steel and counts again.
-		var baseWall = BaseManager.baseTexture.First(w => w.transform.position == new Vector3(384f, 64f, 0f));
+		var baseWall = BaseManager.baseWalls.First(w => w.transform.position == new Vector3(384f, 64f, 0f));
 		Shot(392f, 88f, 0f, true);
 		Engine.Run(0.4f);
 		Assert.All(baseWall.parts, part => Assert.True(part.gameObject.activeSelf));
@@ -395,7 +395,7 @@ public class RuleTests : GameTest
 		Assert.True(enemy.transform.GetChild(1).GetComponent<KorablikBonus>().korablikEnemyOn);
 		Assert.True(enemy.transform.GetChild(2).GetComponent<SpriteRenderer>().enabled);
 
-		var baseWall = BaseManager.baseTexture.First(w => w.transform.position == new Vector3(384f, 64f, 0f));
+		var baseWall = BaseManager.baseWalls.First(w => w.transform.position == new Vector3(384f, 64f, 0f));
 		Shot(392f, 88f, 0f, true);
 		Shot(408f, 88f, 0f, true);
 		Engine.Run(0.05f);
