@@ -29,7 +29,7 @@ public class AIMovement : MonoBehaviour {
     private Transform AISprite;
     private SpriteRenderer thisColor;
     public bool invul;
-    private string forRandom;
+    private string randomDirection;
     private float randFloat;
     public static AudioSource SMove;
     public static bool moving = false;
@@ -123,7 +123,7 @@ public class AIMovement : MonoBehaviour {
         yield return new WaitForSeconds(1f);
         invul = false;
         StartCoroutine(WaitNDFire());
-        randomInt();
+        ChooseRandomDirection();
         RandomMovement();
     }
     /// <summary>
@@ -468,7 +468,7 @@ public class AIMovement : MonoBehaviour {
         else if (changeState> 9)
         {
             
-            randomInt();
+            ChooseRandomDirection();
             RandomMovement();
             changeState = 0;
         }
@@ -555,7 +555,7 @@ public class AIMovement : MonoBehaviour {
         // Picks a new direction once every eight random moves.
         if (randomCounter == 0)
         {
-            randomInt();
+            ChooseRandomDirection();
             randomCounter = 8;
         }
 
@@ -563,7 +563,7 @@ public class AIMovement : MonoBehaviour {
 
         // These blocking tests require one cell to equal 3, 4 and 11 together, which can never be
         // true, so they never clear RandomPermission.
-        if (forRandom == "top" && myPosY + 2 <= 25 && myPosX + 1 <= 25 &&
+        if (randomDirection == "top" && myPosY + 2 <= 25 && myPosX + 1 <= 25 &&
             Map.map[myPosY + 2, myPosX] == 3 &&
             Map.map[myPosY + 2, myPosX + 1] == 3 &&
             Map.map[myPosY + 2, myPosX] == 4 &&
@@ -575,7 +575,7 @@ public class AIMovement : MonoBehaviour {
             GameLevelProgress.RandomPermission = false;
         }
 
-        if (forRandom == "right" && myPosX + 2 <= 25 && myPosY -1 >= 0 &&
+        if (randomDirection == "right" && myPosX + 2 <= 25 && myPosY -1 >= 0 &&
             Map.map[myPosY, myPosX + 2] == 3 &&
             Map.map[myPosY -1, myPosX + 2] == 3 &&
             Map.map[myPosY, myPosX + 2] == 4 &&
@@ -586,7 +586,7 @@ public class AIMovement : MonoBehaviour {
         {
             GameLevelProgress.RandomPermission = false;
         }
-        if (forRandom == "bot" && myPosY - 2 >= 0 && myPosX + 1 <= 25 &&
+        if (randomDirection == "bot" && myPosY - 2 >= 0 && myPosX + 1 <= 25 &&
             Map.map[myPosY - 2, myPosX] == 3 &&
             Map.map[myPosY - 2, myPosX + 1] == 3 &&
             Map.map[myPosY - 2, myPosX] == 4 &&
@@ -598,7 +598,7 @@ public class AIMovement : MonoBehaviour {
             GameLevelProgress.RandomPermission = false;
         }
 
-        if (forRandom == "left" && myPosX - 2 >= 0 && myPosY - 1 >= 0 &&
+        if (randomDirection == "left" && myPosX - 2 >= 0 && myPosY - 1 >= 0 &&
             Map.map[myPosY , myPosX - 2] == 3 &&
             Map.map[myPosY - 1, myPosX - 2] == 3 &&
             Map.map[myPosY, myPosX - 2] == 4 &&
@@ -612,7 +612,7 @@ public class AIMovement : MonoBehaviour {
 
         if (GameLevelProgress.RandomPermission)
         {
-            if (forRandom == "top")
+            if (randomDirection == "top")
             {
                 AISprite.transform.rotation = Quaternion.Euler(0, 0, 180);
                 transform.GetChild(2).transform.rotation = AISprite.transform.rotation;
@@ -631,7 +631,7 @@ public class AIMovement : MonoBehaviour {
                     }
                 }
             }
-            if(forRandom == "right")
+            if(randomDirection == "right")
             {
                 AISprite.transform.rotation = Quaternion.Euler(0, 0, 90);
                 transform.GetChild(2).transform.rotation = AISprite.transform.rotation;
@@ -647,7 +647,7 @@ public class AIMovement : MonoBehaviour {
                     }
                 }
             }
-            if (forRandom == "bot")
+            if (randomDirection == "bot")
             {
                 AISprite.transform.rotation = Quaternion.Euler(0, 0, 0);
                 transform.GetChild(2).transform.rotation = AISprite.transform.rotation;
@@ -662,7 +662,7 @@ public class AIMovement : MonoBehaviour {
                     }
                 }
             }
-            if (forRandom == "left")
+            if (randomDirection == "left")
             {
                 AISprite.transform.rotation = Quaternion.Euler(0, 0, 270);
                 transform.GetChild(2).transform.rotation = AISprite.transform.rotation;
@@ -695,24 +695,24 @@ public class AIMovement : MonoBehaviour {
             StartCoroutine(WaitTillRandomMove());
         }
     }
-    private void randomInt()
+    private void ChooseRandomDirection()
     {
-        int randFloat1 = Random.Range(0, 4);
-        if (randFloat1 == 0)
+        int directionIndex = Random.Range(0, 4);
+        if (directionIndex == 0)
         {
-            forRandom = "top";
+            randomDirection = "top";
         }
-        if (randFloat1 == 1)
+        if (directionIndex == 1)
         {
-            forRandom = "right";
+            randomDirection = "right";
         }
-        if (randFloat1 == 2)
+        if (directionIndex == 2)
         {
-            forRandom = "bot";
+            randomDirection = "bot";
         }
-        if (randFloat1 == 3)
+        if (directionIndex == 3)
         {
-            forRandom = "left";
+            randomDirection = "left";
         }
         randomCounter = 8;
     }
@@ -808,7 +808,7 @@ public class AIMovement : MonoBehaviour {
 
         yield return new WaitForSeconds(1f);
         StartCoroutine(MoveRandom(permission, Move, lastPosX, lastPosY));
-        randomInt();
+        ChooseRandomDirection();
     }
 
     
@@ -818,7 +818,7 @@ public class AIMovement : MonoBehaviour {
     /// </summary>
     public void RandWaterMove()
     {
-        randomInt();
+        ChooseRandomDirection();
     }
     IEnumerator WaitTillRandomMove()
     {

@@ -62,34 +62,34 @@ public class GameStart : MonoBehaviour
 		GameLevelProgress.WordSelected = true;
 		SceneManager.LoadScene("Game");
 	}
-	bool y = false, s = false;
-	float sY = 0;
+	bool barsOpening = false, barsHeld = false;
+	float barsScale = 0;
 	/// <summary>
-	/// While y is set and s is clear, sY grows by 7 per second. When y is cleared it shrinks back.
-	/// Both bars are rescaled every step.
+	/// While barsOpening is set and barsHeld is clear, barsScale grows by 7 per second. When
+	/// barsOpening is cleared it shrinks back. Both bars are rescaled every step.
 	/// </summary>
 	private void FixedUpdate()
 	{
-		if (y == true)
+		if (barsOpening == true)
 		{
-			if (s == false)
+			if (barsHeld == false)
 			{
-				sY += 7 * Time.deltaTime;
+				barsScale += 7 * Time.deltaTime;
 			}
 		}
-		if (y == false)
+		if (barsOpening == false)
 		{
-			if (sY > 0)
+			if (barsScale > 0)
 			{
-				if (s == false)
+				if (barsHeld == false)
 				{
-					sY -= 7 * Time.deltaTime;
+					barsScale -= 7 * Time.deltaTime;
 				}
 			}
 		}
 
-		Upper.localScale = new Vector3(5.75f, sY, 1);
-		Bottom.localScale = new Vector3(5.75f, sY, 1);
+		Upper.localScale = new Vector3(5.75f, barsScale, 1);
+		Bottom.localScale = new Vector3(5.75f, barsScale, 1);
 
 	}
 
@@ -99,12 +99,12 @@ public class GameStart : MonoBehaviour
 	/// </summary>
 	IEnumerator StartScreen()
 	{
-		y = true;
+		barsOpening = true;
 		yield return new WaitForSeconds(0.8f);
-		s = true;
+		barsHeld = true;
 		yield return new WaitForSeconds(0.4f);
-		s = false;
-		y = false;
+		barsHeld = false;
+		barsOpening = false;
 		yield return new WaitForSeconds(0.8f);
 	}
 	/// <summary>
