@@ -168,8 +168,8 @@ public class AITrigger : MonoBehaviour {
 		GameLevelProgress.AIAlive -= 1;
 		GameLevelProgress.aiCount -= 1;
 
-		GameObject posl = Instantiate(Score, gameObject.transform.position, Quaternion.identity);
-		posl.GetComponent<Canvas>().GetComponentInChildren<Text>().text = (tankLevel * 100).ToString();
+		GameObject scorePopup = Instantiate(Score, gameObject.transform.position, Quaternion.identity);
+		scorePopup.GetComponent<Canvas>().GetComponentInChildren<Text>().text = (tankLevel * 100).ToString();
 
 		// The explosion is shifted 32 pixels right of the tank position.
 		Vector3 pos = new Vector3(transform.position.x + 32f, transform.position.y, transform.position.z);

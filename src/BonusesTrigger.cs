@@ -50,9 +50,9 @@ public class BonusesTrigger : MonoBehaviour
 			// Every player pickup is worth 500 points.
 			GameLevelProgress.score += 500;
 			SendEvent();
-			GameObject posl = Instantiate(Score, gameObject.transform.position, Quaternion.identity);
-			posl.GetComponent<Canvas>().GetComponentInChildren<Text>().transform.position = new Vector3(posl.transform.position.x, posl.transform.position.y, 0);
-			posl.GetComponent<Canvas>().GetComponentInChildren<Text>().text = "500";
+			GameObject scorePopup = Instantiate(Score, gameObject.transform.position, Quaternion.identity);
+			scorePopup.GetComponent<Canvas>().GetComponentInChildren<Text>().transform.position = new Vector3(scorePopup.transform.position.x, scorePopup.transform.position.y, 0);
+			scorePopup.GetComponent<Canvas>().GetComponentInChildren<Text>().text = "500";
 			// The bonus is moved off screen rather than deactivated, because the timed coroutines
 			// below still run on it.
 			Vector3 pos = new Vector3(3500, 3500, 0);

@@ -48,17 +48,17 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 
 			if(coll.tag=="wall"&& !coll.GetComponent<WallTrigger>().isInvulnarable)	// если столкновение с кирпичной стеной (неуязвимая стена - белая)
 			{
-				var aa = Instantiate(wallBlow,blowBullet,transform.rotation);						// создание взрыва
+				var explosion = Instantiate(wallBlow,blowBullet,transform.rotation);						// создание взрыва
 				// Every explosion goes into the shared list so it can be cleared together with the
 				// others.
-				AITrigger.blowList.Add(aa);																// добавляем во взрывы для публики (сброс)
+				AITrigger.blowList.Add(explosion);																// добавляем во взрывы для публики (сброс)
 				// Deactivation waits until the end of the frame so the explosion is created and
 				// registered before the bullet disappears.
 				StartCoroutine(Lock());																	// деактивируем пулю
 			}
             else if (coll.tag == "Player" && !coll.GetComponent<PlayerController>().invul) {	// если пуля из стен попала в игрока
-                var bb = Instantiate(blowPlayer, blowBullet, transform.rotation);				// создание взрыва
-                AITrigger.blowList.Add(bb);														// добавление взрыва для общего сброса
+                var explosion = Instantiate(blowPlayer, blowBullet, transform.rotation);				// создание взрыва
+                AITrigger.blowList.Add(explosion);														// добавление взрыва для общего сброса
                 StartCoroutine(Lock());															// деактивация пули
             }
             else if(coll.tag=="Water"&& coll.tag=="Player"&&!coll.GetComponent<PlayerController>().invul)		// паралич для игрока
@@ -102,9 +102,8 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
                     string level=string.Concat("isLevel",GameLevelProgress.playerTankLevel);
                     GameObject player = GameObject.FindGameObjectWithTag("Player");
 
-                    string level3= "isLevel3";
                     player.GetComponent<Animator>().SetBool(level,false);
-                    player.GetComponent<Animator>().SetBool(level3,true);
+                    player.GetComponent<Animator>().SetBool("isLevel3",true);
                     GameLevelProgress.playerTankLevel= 3;
                     FindObjectOfType<PlayerController>(). GetComponent<PlayerController>().invul=false;
                 }
@@ -120,8 +119,8 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
                     coll.GetComponent<AIMovement>().invul=false;
                 }
 
-                var dada = Instantiate(blowforBullet,blowBullet,transform.rotation);	// создание взрыва
-                AITrigger.blowList.Add(dada);											// добавление взрыва в общий список
+                var explosion = Instantiate(blowforBullet,blowBullet,transform.rotation);	// создание взрыва
+                AITrigger.blowList.Add(explosion);											// добавление взрыва в общий список
                 StartCoroutine(Lock());													// деактивация пули
             }
 		}
@@ -168,8 +167,8 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 
 			if(coll.tag=="wall"&& !coll.GetComponent<WallTrigger>().isInvulnarable)
 			{
-				var aa = Instantiate(wallBlow,blowBullet,transform.rotation);
-				AITrigger.blowList.Add(aa);
+				var explosion = Instantiate(wallBlow,blowBullet,transform.rotation);
+				AITrigger.blowList.Add(explosion);
 				StartCoroutine(Lock());
 			}
 
@@ -181,8 +180,8 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 
 			else if(coll.tag=="Player"&&!coll.GetComponent<PlayerController>().invul)
 			{
-				var bb = Instantiate(blowPlayer,blowBullet,transform.rotation);
-				AITrigger.blowList.Add(bb);
+				var explosion = Instantiate(blowPlayer,blowBullet,transform.rotation);
+				AITrigger.blowList.Add(explosion);
 				// Stay repeats every physics step, so no second deactivation coroutine is started
 				// once the bullet is already off.
 				if(gameObject.activeSelf)
@@ -210,9 +209,8 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 					{
 						string level=string.Concat("isLevel",GameLevelProgress.playerTankLevel);
 						GameObject player = GameObject.FindGameObjectWithTag("Player");
-						string level3= "isLevel3";
 						player.GetComponent<Animator>().SetBool(level,false);
-						player.GetComponent<Animator>().SetBool(level3,true);
+						player.GetComponent<Animator>().SetBool("isLevel3",true);
 						GameLevelProgress.playerTankLevel= 3;
 						FindObjectOfType<PlayerController>(). GetComponent<PlayerController>().invul=false;
 					}
@@ -239,8 +237,8 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 						coll.GetComponent<AIMovement>().invul=false;
 					}
 
-					var dada = Instantiate(blowforBullet,blowBullet,transform.rotation);
-					AITrigger.blowList.Add(dada);
+					var explosion = Instantiate(blowforBullet,blowBullet,transform.rotation);
+					AITrigger.blowList.Add(explosion);
 					// Here deactivation is immediate rather than deferred, because Stay would
 					// otherwise fire again before the end of the frame.
 					gameObject.SetActive(false);

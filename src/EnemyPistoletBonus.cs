@@ -19,12 +19,11 @@ public class EnemyPistoletBonus : MonoBehaviour
         if (type == BonusesTrigger.Types.Bonus_Pistol && BonusesTrigger.lastPicked.playerPicked == false && BonusesTrigger.lastPicked.player == gameObject)
         {
             pistoleteOn = true;
-            GameObject enemis = gameObject;
             // Tints the first child's sprite, sets health to 5 and starts the animator flag that
             // marks the powered enemy.
-            enemis.transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(0.05f, 1, 0f);
-            enemis.GetComponent<AITrigger>().health = 5;
-            enemis.GetComponent<Animator>().SetBool("PistoletikOn", true);
+            transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Color(0.05f, 1, 0f);
+            GetComponent<AITrigger>().health = 5;
+            GetComponent<Animator>().SetBool("PistoletikOn", true);
 
         }
 

@@ -15,9 +15,9 @@ public class InterfaceAI : MonoBehaviour
 		{
 			for (int x = 0; x < 2; x++)
 			{
-				GameObject st = Instantiate(InterfAITank, PosInterfAI, Quaternion.identity);
+				GameObject icon = Instantiate(InterfAITank, PosInterfAI, Quaternion.identity);
 				PosInterfAI.x = PosInterfAI.x + 33;
-				InterfaceAIList.Add(st);
+				InterfaceAIList.Add(icon);
 			}
 			PosInterfAI.x = 865;
 			PosInterfAI.y = PosInterfAI.y - 33;

@@ -3,10 +3,10 @@ using UnityEngine;
 public class PistoletBonus : MonoBehaviour
 {
     public bool pistoleteOn = false;
-    WeaponController playerPistolUp;
+    WeaponController weapon;
     void Start()
     {
-        playerPistolUp = GetComponent<WeaponController>();
+        weapon = GetComponent<WeaponController>();
     }
     /// <summary>
     /// Subscribing only while enabled and unsubscribing in OnDisable keeps a disabled object from

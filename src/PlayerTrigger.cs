@@ -31,12 +31,12 @@ public class PlayerTrigger : MonoBehaviour
                 playerKorablikUp.korablikOn = false;
                 transform.GetChild(7).GetComponent<SpriteRenderer>().enabled = false;
 
-                WaterClear[] Wtr = FindObjectsOfType(typeof(WaterClear)) as WaterClear[];
-                foreach (WaterClear WtrObj in Wtr)
+                WaterClear[] waters = FindObjectsOfType(typeof(WaterClear)) as WaterClear[];
+                foreach (WaterClear water in waters)
                 {
                     // Every water block is marked back as code 7, which PlayerController treats as
                     // blocking.
-                    Map.map[WtrObj.gameObject.GetComponent<Block>().blockY, WtrObj.gameObject.GetComponent<Block>().blockX] = 7;
+                    Map.map[water.gameObject.GetComponent<Block>().blockY, water.gameObject.GetComponent<Block>().blockX] = 7;
                 }
             }
         }
