@@ -481,7 +481,7 @@ public class AIMovement : MonoBehaviour {
     /// </summary>
     private void InitializeBullet()
     {
-        bulletInUse = Instantiate(bulletPrefab) as GameObject;
+        bulletInUse = Instantiate(bulletPrefab);
         bulletInUse.GetComponent<BulletController>().AIOwner = true;
         if (GetComponent<AITrigger>().tankLevel > 2)
         {

@@ -47,7 +47,7 @@ public class BonusesSpawn : MonoBehaviour {
 		int randomY = Random.Range(0, 25);
 
 		Vector3 SpawnPos = new Vector3(randomX * 32 + 16, randomY * 32, 0);
-		GameObject Spawn = Instantiate(prefabToSpawn, SpawnPos, Quaternion.identity) as GameObject; // Спавним бонус на основе выбранного префаба
+		GameObject Spawn = Instantiate(prefabToSpawn, SpawnPos, Quaternion.identity); // Спавним бонус на основе выбранного префаба
 
 		BonusesManager.bonusSpawned.Add(Spawn); // Добавляем созданный бонус в список
 

@@ -25,7 +25,7 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
         if (!gameObject.activeSelf)									// если объект не активен
             return;
 
-		Vector3 blowBullet = new Vector3(transform.position.x, transform.position.y, transform.position.z);	// координаты
+		Vector3 blowBullet = transform.position;	// координаты
 
         // Bullet-on-bullet deactivates at once without an explosion, but execution continues so
         // the counter at the end is still updated.
@@ -105,7 +105,7 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
                     player.GetComponent<Animator>().SetBool(level,false);
                     player.GetComponent<Animator>().SetBool("isLevel3",true);
                     GameLevelProgress.playerTankLevel= 3;
-                    FindObjectOfType<PlayerController>(). GetComponent<PlayerController>().invul=false;
+                    FindObjectOfType<PlayerController>().invul=false;
                 }
                 // то же самое, что и с игроком
                 if(coll.tag=="Water" || coll.tag == "Enemy" && coll.GetComponent<AIMovement>().transform.GetChild(1).GetComponent<KorablikBonus>().korablikEnemyOn)
@@ -136,7 +136,7 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
     /// </summary>
     void OnTriggerStay2D(Collider2D coll)											// то же, что и выше, только если объект в триггере уже был
 	{
-		Vector3 blowBullet = new Vector3(transform.position.x, transform.position.y,transform.position.z);
+		Vector3 blowBullet = transform.position;
 
 		if(coll.tag=="Bullet")
 			gameObject.SetActive(false);
@@ -212,7 +212,7 @@ public class BulletTrigger : MonoBehaviour {						// триггер пули
 						player.GetComponent<Animator>().SetBool(level,false);
 						player.GetComponent<Animator>().SetBool("isLevel3",true);
 						GameLevelProgress.playerTankLevel= 3;
-						FindObjectOfType<PlayerController>(). GetComponent<PlayerController>().invul=false;
+						FindObjectOfType<PlayerController>().invul=false;
 					}
 
 					if(coll.tag=="Water" || coll.tag=="Player"&&FindObjectOfType<PlayerController>().transform.GetChild(6).GetComponent<KorablikBonus>().korablikOn)

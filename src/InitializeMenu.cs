@@ -18,7 +18,7 @@ public class InitializeMenu : MonoBehaviour
 	/// Computed once when the class is first used, so later changes to screen size are not
 	/// reflected.
 	/// </summary>
-	public static float Aspect = (float)Screen.width / (float)Screen.height;
+	public static float Aspect = (float)Screen.width / Screen.height;
 	string passedlevels;
 	// Start is called before the first frame update
 	void Start()

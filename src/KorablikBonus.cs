@@ -27,7 +27,7 @@ public class KorablikBonus : MonoBehaviour
             if (BonusesTrigger.lastPicked.playerPicked == true && GetComponentInParent<PlayerController>() != null)
             {
                 PlayerPrefs.SetInt("Korablik", 1);
-                FindObjectOfType<PlayerController>().GetComponent<PlayerController>().invul = true;
+                FindObjectOfType<PlayerController>().invul = true;
                 korablikOn = true;
             }
         }

@@ -205,7 +205,7 @@ public class MenuNavigate : MonoBehaviour
             recordScreen.transform.position += new Vector3(70, 0, 0);
 
             FireButton1.transform.position += new Vector3(-80, 180, 0);
-            RectTransform size1 = FireButton1.GetComponent(typeof(RectTransform)) as RectTransform;
+            RectTransform size1 = FireButton1.GetComponent<RectTransform>();
             // The big layout makes fire button 1 200 units shorter.
             size1.sizeDelta -= new Vector2(0, 200);
             FireButton2.transform.position -= new Vector3(-130, 315, 0);
@@ -228,7 +228,7 @@ public class MenuNavigate : MonoBehaviour
             recordScreen.transform.position -= new Vector3(70, 0, 0);
 
             FireButton1.transform.position -= new Vector3(-80, 180, 0);
-            RectTransform size1 = FireButton1.GetComponent(typeof(RectTransform)) as RectTransform;
+            RectTransform size1 = FireButton1.GetComponent<RectTransform>();
             size1.sizeDelta += new Vector2(0, 200);
             FireButton2.transform.position += new Vector3(-130, 315, 0);
 

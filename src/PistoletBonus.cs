@@ -30,7 +30,7 @@ public class PistoletBonus : MonoBehaviour
             string newLevel = "isLevel" + GameLevelProgress.playerTankLevel.ToString();
             player.GetComponent<Animator>().SetBool(currLevel, false);
             player.GetComponent<Animator>().SetBool(newLevel, true);
-            FindObjectOfType<PlayerController>().GetComponent<PlayerController>().invul = true;
+            FindObjectOfType<PlayerController>().invul = true;
             pistoleteOn = true;
         }
     }

@@ -45,7 +45,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        playerPistolUp = FindObjectOfType(typeof(PistoletBonus)) as PistoletBonus;
+        playerPistolUp = FindObjectOfType<PistoletBonus>();
         playerKorablikUp = transform.GetChild(6).GetComponent<KorablikBonus>();
 
         if (PlayerPrefs.GetInt("Pistolet") == 1)
@@ -95,7 +95,7 @@ public class PlayerController : MonoBehaviour
     void Start()
     {
         playerMoveSound = GameObject.FindGameObjectWithTag("PlayerMove").GetComponent<AudioSource>();
-        playerPistolUp = FindObjectOfType(typeof(PistoletBonus)) as PistoletBonus;
+        playerPistolUp = FindObjectOfType<PistoletBonus>();
         playerKorablikUp = transform.GetChild(6).GetComponent<KorablikBonus>();
 
         if (PlayerPrefs.GetInt("Pistolet") == 1)

@@ -52,7 +52,7 @@ public class PlayerInput : MonoBehaviour
             }
             if(playerTank != null && wC == null)
             {
-                wC = playerTank.AddComponent(typeof(WeaponController)) as WeaponController;
+                wC = playerTank.AddComponent<WeaponController>();
             }
             // The "Buttons" preference picks the layout. "00" uses the small buttons and every
             // other value uses the big ones.
@@ -95,7 +95,7 @@ public class PlayerInput : MonoBehaviour
         }
         if (playerTank != null && wC == null)
         {
-            wC = playerTank.AddComponent(typeof(WeaponController)) as WeaponController;
+            wC = playerTank.AddComponent<WeaponController>();
         }
         if (PlayerPrefs.GetString("Buttons") == "00")
         {

@@ -17,7 +17,7 @@ public class PlayerTrigger : MonoBehaviour
         playerPistolUp = this.GetComponent<PistoletBonus>();
         playerKorablikUp = gameObject.transform.GetChild(6).GetComponent<KorablikBonus>();
         playerSprite = this.transform.GetChild(0);
-        GameLevelProgress.playerObject = gameObject.GetComponent<PlayerTrigger>();
+        GameLevelProgress.playerObject = this;
     }
     void OnTriggerEnter2D(Collider2D coll)
     {
@@ -112,7 +112,7 @@ public class PlayerTrigger : MonoBehaviour
     public void Respawn()                                           // возрождение танка
     {
         // The spawn point is cell (8, 1). That cell must match the playerX/playerY set below.
-        Vector3 playerPositionCoordSpawn = new Vector3((float)(8 * 32), (float)(1 * 32), 0.0f);
+        Vector3 playerPositionCoordSpawn = new Vector3(8 * 32, 1 * 32, 0);
         this.gameObject.transform.position = playerPositionCoordSpawn;
 
         PlayerController.permissionActions = true;
